@@ -25,6 +25,10 @@ public class PollingControllerTests
         return pollID;
     }
 
+    private DataRow PollRow(int pollID) => controller.SelectPoll(pollID, module, PortalID).Tables[0].Rows[0];
+
+    private object[] PollIDs() => controller.ListPoll(module, PortalID).Tables[0].Rows.Cast<DataRow>().Select(r => r["PollID"]).ToArray();
+
     private DataTable Choices(int pollID) => controller.SelectPoll(pollID, module, PortalID).Tables[1];
 
     private int ChoiceID(int pollID, int row) => Convert.ToInt32(Choices(pollID).Rows[row]["PollChoiceID"]);
@@ -35,7 +39,7 @@ public class PollingControllerTests
         int pollID = NewPoll(module);
 
         Assert.True(pollID > 0);
-        Assert.Equal(pollID, controller.ListPoll(module, PortalID).Tables[0].Rows[0]["PollID"]);
+        Assert.Equal(new object[] { pollID }, PollIDs());
     }
 
     [Fact]
@@ -45,7 +49,7 @@ public class PollingControllerTests
 
         controller.UpdatePoll(new Pollinginfo { PollID = pollID, Question = "Milk?", blockMode = true });
 
-        DataRow poll = controller.SelectPoll(pollID, module, PortalID).Tables[0].Rows[0];
+        DataRow poll = PollRow(pollID);
         Assert.Equal("Milk?", poll["Question"]);
         Assert.Equal(true, poll["BlockMode"]);
     }
@@ -161,9 +165,7 @@ public class PollingControllerTests
         NewPoll(module + 1);
         controller.SaveHideShowPoll(second, false);
 
-        DataTable polls = controller.ListPoll(module, PortalID).Tables[0];
-
-        Assert.Equal(new object[] { first, second }, polls.Rows.Cast<DataRow>().Select(r => r["PollID"]));
+        Assert.Equal(new object[] { first, second }, PollIDs());
     }
 
     [Fact]
@@ -175,7 +177,7 @@ public class PollingControllerTests
 
         controller.DeletePoll(deleted);
 
-        Assert.Equal(new object[] { kept }, controller.ListPoll(module, PortalID).Tables[0].Rows.Cast<DataRow>().Select(r => r["PollID"]));
+        Assert.Equal(new object[] { kept }, PollIDs());
         Assert.Empty(Choices(deleted).Rows);
         Assert.Equal(0, controller.SelectPollIP(deleted, "127.0.0.1"));
         Assert.Equal("Coffee", Choices(kept).Rows[0]["Choice"]);
@@ -187,9 +189,9 @@ public class PollingControllerTests
         int pollID = NewPoll(module);
 
         controller.SaveHideShowPoll(pollID, false);
-        Assert.Equal(false, controller.SelectPoll(pollID, module, PortalID).Tables[0].Rows[0]["IsActive"]);
+        Assert.Equal(false, PollRow(pollID)["IsActive"]);
 
         controller.SaveHideShowPoll(pollID, true);
-        Assert.Equal(true, controller.SelectPoll(pollID, module, PortalID).Tables[0].Rows[0]["IsActive"]);
+        Assert.Equal(true, PollRow(pollID)["IsActive"]);
     }
 }
