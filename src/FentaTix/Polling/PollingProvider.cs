@@ -156,7 +156,6 @@ namespace FentaTix.Polling
         {
             try
             {
-                Pollinginfo obinf = new Pollinginfo();                
                 List<KeyValuePair<string, object>> paramCollection = new List<KeyValuePair<string, object>>();
                 paramCollection.Add(new KeyValuePair<string, object>("@pollID", pollID));
                 paramCollection.Add(new KeyValuePair<string, object>("@IPAddress", ip));
